@@ -1,0 +1,4 @@
+public class ScreenTutorial
+{
+	public static bool IsActive { get; set; }
+}

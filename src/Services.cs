@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Services
+{
+	public static void LoadLevel(string name)
+	{
+		Application.LoadLevel(name);
+	}
+}
