@@ -28,7 +28,10 @@ public static class Program
 	{
 		scene = args[0];
 		Application.persistentDataPath = args[1];
+		if(args.Length > 2)	Variables.Platform = (Variables.BuildPlatform)Enum.Parse(typeof(Variables.BuildPlatform), args[2]);
 		Application.LoadLevel(scene);
+		
+		new GameObject("Achievements").AddComponent<Achievements>();
 		
 		GameObject camera = Make("Camera", null, 0, 0, -10);
 		camera.AddComponent<Camera>();
@@ -89,6 +92,16 @@ public static class Program
 		else if(words[0] == "up")
 		{
 			Input.pressed = false;
+		}
+		else if(words[0] == "signin")
+		{
+			NerdGPG.Instance.signIn(true);
+			frames = 0;
+		}
+		else if(words[0] == "unlock")
+		{
+			Achievements.Unlock(words[1]);
+			frames = 0;
 		}
 		else if(words[0] == "wait")
 		{

@@ -84,6 +84,15 @@ public class Achievements : MonoBehaviour
         }
         else if(Variables.Platform == Variables.BuildPlatform.Android)
     	{
+            if(NerdGPG.IsAvailable == false || NerdGPG.Instance.isSignedIn() == false)	return;
+            
+            for(int i = 0; i < achievements.Length; i++)
+            {
+                if(Profile.Variables["Achievements" + achievements[i]] >= 100)
+                {
+                    NerdGPG.Instance.unlockAchievement(googleAchivements[i]);
+                }
+            }
         }
 		
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the NerdGPG plug-in, which signs in to Google Play Games on Android.
 using System;
+using UnityEngine;
 
 public class NerdGPG
 {
@@ -19,5 +20,10 @@ public class NerdGPG
 	{
 		signedIn = success;
 		if(OnLoggedIn != null)	OnLoggedIn(success, "");
+	}
+	
+	public void unlockAchievement(string id)
+	{
+		Debug.Log("Google achievement " + id);
 	}
 }
