@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 
 /// <summary>
 /// A short scale bounce: the object grows at once, then shrinks back over the bounce time.
@@ -17,7 +18,7 @@ public class Bounce : MonoBehaviour
 	
 	void Update ()
 	{
-		left = left > Time.deltaTime / _time ? left - Time.deltaTime / _time : 0;
+		left = Math.Max(left - Time.deltaTime / _time, 0);
 		float scale = 1.0f + 0.2f * left;
 		transform.localScale = new Vector3(scale, scale, 1.0f);
 		if(left == 0)	Destroy(this);
