@@ -248,6 +248,7 @@ public class DeckManagerController : MonoBehaviour
 							else
 							{
 								_mapButton.SetActive(false);
+								pause = true;
 								
 								StartCoroutine(_popup.ShowPopup(OnHidePopup, "DeckManager_PopupOverwrite", 4, "DeckManager_Yes", Overwrite, 7, "DeckManager_No", () => {}, null));
 							}
