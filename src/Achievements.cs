@@ -101,9 +101,9 @@ public class Achievements : MonoBehaviour
 	{
         // Needs an Achievements object awake in the scene; with none, instance is null and this
         // throws.
-        foreach(string me in instance.achievements)
+        foreach(string achievement in instance.achievements)
 		{
-			if(me == key)
+			if(achievement == key)
 			{
 				Profile.Variables["Achievements" + key] = 100;
                 instance.unlock();
