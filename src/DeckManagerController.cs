@@ -235,10 +235,9 @@ public class DeckManagerController : MonoBehaviour
 							int deck2 = int.Parse(hit.collider.transform.parent.gameObject.name.Substring(5, 1)) - 1;
 							command = new Command(deck1, deck2);
 							
-							int currentDeck = int.Parse(hit.collider.transform.parent.gameObject.name.Substring(5, 1)) - 1;
 							// An empty target offers move or copy; a filled one asks before
 							// overwriting.
-							if(deckSprites[currentDeck].CurrentFrame == 1)
+							if(deckSprites[deck2].CurrentFrame == 1)
 							{
 								_mapButton.SetActive(false);
 								pause = true;
